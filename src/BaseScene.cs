@@ -1,0 +1,20 @@
+using UnityEngine.SceneManagement;
+using UnityEngine;
+
+public class BaseScene : MonoBehaviour
+{
+	protected SCENE_TYPE _sceneType;
+
+	public UIRoot_Base _uiRoot;
+
+	public SCENE_TYPE GetSceneType()
+	{
+		return _sceneType;
+	}
+
+	public void ChangeScene(SCENE_TYPE sceneType, bool useLoadingScene = true)
+	{
+		LoadSceneMode sceneMode_ = ((!useLoadingScene) ? LoadSceneMode.Single : LoadSceneMode.Additive);
+		ExtSceneManager.Instance.GotoScene(sceneType.ToString(), sceneMode_, useLoadingScene);
+	}
+}

@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public interface SingularDeferredDeepLinkHandler
+{
+	void OnDeferredDeepLink(string deepLink);
+}

@@ -1,0 +1,47 @@
+using UnityEngine;
+
+public class UI_Base : MonoBehaviour
+{
+	public TweenPosition _tweenPosition;
+
+	private bool _isOpen;
+
+	public void Start()
+	{
+		if (_tweenPosition != null)
+		{
+			_tweenPosition.AddOnFinished(OnTweenPositionEnd);
+		}
+	}
+
+	public void Open()
+	{
+		base.gameObject.SetActive(true);
+		_isOpen = true;
+		_tweenPosition.PlayForward();
+		DoOpen();
+	}
+
+	public void Close()
+	{
+		_isOpen = false;
+		_tweenPosition.PlayReverse();
+		DoClose();
+	}
+
+	public void OnTweenPositionEnd()
+	{
+		if (!_isOpen)
+		{
+			base.gameObject.SetActive(false);
+		}
+	}
+
+	protected virtual void DoOpen()
+	{
+	}
+
+	protected virtual void DoClose()
+	{
+	}
+}
