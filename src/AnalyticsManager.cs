@@ -108,7 +108,7 @@ public class AnalyticsManager : MonoSingleton<AnalyticsManager>
         CustomEvent("OnGamePlay_AppStart", null);
     }
 
-    public void CustomEvent(string methodName, object[] param = null)
+    public void CustomEvent(string methodName, params object[] param)
     {
         // Events are dropped, not queued, when the SDK failed to start or there is no network; a
         // dropped once-only event is not marked in PlayerPrefs, so it can still fire later.

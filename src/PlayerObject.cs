@@ -178,7 +178,7 @@ public class PlayerObject : MonoBehaviour
             _currentBoxIndex -= 20;
         }
         
-        if (boxType != E_BOX_TYPE.NORMAL) {
+        if (boxType != E_BOX_TYPE.BASE) {
             // Each non-normal tile turns the body -90 per jump step, kept above -360; e.g. at -270
             // with power 2 it reaches -450, then -90.
             _rotateAngle -= (90 * jumpPower);

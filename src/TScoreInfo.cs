@@ -1,4 +1,5 @@
 using Custom;
+using Pixel;
 using UnityEngine;
 
 public class TScoreInfo

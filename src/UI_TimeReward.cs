@@ -1,7 +1,6 @@
 using System;
 using Pixel;
 using UnityEngine;
-using UnityEngine.UI;
 
 /// <summary>
 /// Timed free gift: after rewardTime minutes from the last claim the button unlocks, and a claim

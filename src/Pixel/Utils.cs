@@ -57,7 +57,7 @@ namespace Pixel
 				return new T ();
 			}
 
-			data = AES.AESDecrypt256 (data, "");
+			data = AES.AESDecrypt256 (data, "YOUR-32-CHARACTER-AES-KEY-HERE!!");
 
 			JsonData jd = JsonMapper.ToObject (data);			
 			return JsonMapper.ToObject<T> (jd.ToJson ());	
