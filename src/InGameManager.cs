@@ -296,7 +296,25 @@ public class InGameManager : MonoSingleton<InGameManager>
 
     public void NoAdsPurchase()
     {
+        IAPManager.Instance.RequestPurchase(Constants.IAP_NOADS_ID, OnPurchased_NoAds);
+    }
 
+    private void OnPurchased_NoAds(bool success)
+    {
+        if (success)
+        {
+            GameGlobal.Instance._userInfo.ownedNoAds = 1;
+            GameGlobal.Instance.SaveUserInfo();
+        }
+        RefreshNoAdsButton();
+    }
+
+    public void RefreshNoAdsButton()
+    {
+        UI_Lobby uiLobby = FindObjectOfType<UI_Lobby>();
+        if (uiLobby != null) uiLobby.RefreshNoAdsButton();
+        UI_Result uiResult = FindObjectOfType<UI_Result>();
+        if (uiResult != null) uiResult.RefreshNoAdsButton();
     }
     #endregion
 }

@@ -40,10 +40,12 @@ public class UI_Lobby : MonoBehaviour
 
         _goldCount.text = MonoSingleton<GameGlobal>.Instance._userInfo.gold.ToString();
         _characterImage.sprite2D = Resources.Load<Sprite>("Image/Character_Lobby/" + characterData.imageName);
+        RefreshNoAdsButton();
     }
 
     public void RefreshNoAdsButton()
     {
+        _uiNoAdsButton.SetActive(MonoSingleton<GameGlobal>.Instance._userInfo.ownedNoAds == 0);
     }
 
     public void OnClick_Start()
@@ -65,7 +67,7 @@ public class UI_Lobby : MonoBehaviour
     {
         Debug.Log("OnClick_NoAds()");
         AudioController.Play("SFX_UI_Button_Common");
-
+        MonoSingleton<InGameManager>.Instance.NoAdsPurchase();
 
     }
 

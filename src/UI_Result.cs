@@ -72,6 +72,7 @@ public class UI_Result : MonoBehaviour
 
         _rewardEnableButton.SetActive(true);
         _rewardDisableButton.SetActive(false);
+        RefreshNoAdsButton();
     }
 
     private void SetLeaderboard()
@@ -104,6 +105,7 @@ public class UI_Result : MonoBehaviour
 
     public void RefreshNoAdsButton()
     {
+        _uiNoAdsButton.SetActive(MonoSingleton<GameGlobal>.Instance._userInfo.ownedNoAds == 0);
     }
 
     public void OnClick_Home()
@@ -120,6 +122,7 @@ public class UI_Result : MonoBehaviour
     {
         Custom.Debug.Log("OnClick_NoAds()");
         AudioController.Play("SFX_UI_Button_Common");
+        MonoSingleton<InGameManager>.Instance.NoAdsPurchase();
 
     }
 

@@ -71,6 +71,7 @@ public class UI_Settings : UI_Base
     public void OnClick_Restore()
     {
         Debug.Log("OnClick_Restore()");
+        MonoSingleton<IAPManager>.Instance.RequestItemListOfNotConsumed(success => MonoSingleton<InGameManager>.Instance.RefreshNoAdsButton());
     }
 
     public void OnClick_Review()

@@ -55,6 +55,7 @@ public static class Scenes
         characters._copyPrefab = Resources.Load(Prefabs.Cell) as GameObject;
         Prefabs.CellCount = 0;
         characters._grid = Make.Add<UIGrid>(characters.gameObject, "Grid", -200f, 400f);
+        characters._grid.maxPerLine = 3;
         Make.Button(characters.gameObject, "CharacterCloseButton", 0f, -560f, characters, "OnClick_Close");
     }
 
@@ -97,12 +98,12 @@ public static class Scenes
     {
         InGameScene scene = Make.Add<InGameScene>(null, "InGameScene");
         InGameSetting setting = Make.Add<InGameSetting>(null, "InGameSetting");
-        setting._color_Level1 = new[] { W, W, W, W, W, W, K, K, W, W, W, K, K, W, W, K, K, K, W, W };
+        setting._color_Level1 = new[] { W, W, W, W, W, W, W, W, W, K, K, W, W, W, K, K, W, W, K, K };
         setting._isGameover = true;
         setting._speed = 0.5f;
         setting._distance = 1.6f;
 
-        PlayerObject player = Make.Add<PlayerObject>(null, "Player");
+        PlayerObject player = Make.Add<PlayerObject>(null, "Player", -4f);
         GameObject body = player._playerBody = Make.Obj(player.gameObject, "Body");
         player.tag = "Player";
         player.gameObject.AddComponent<Rigidbody2D>();

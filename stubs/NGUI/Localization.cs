@@ -15,7 +15,7 @@ public static class Localization
         {
             _texts.Clear();
         }
-        List<List<string>> rows = ParseCsv(asset.text.TrimStart('\uFEFF').Replace("\\n", "\n"));
+        List<List<string>> rows = ParseCsv(asset.text.TrimStart('\uFEFF'));
         List<string> header = rows[0];
         for (int column = 1; column < header.Count; column++)
         {
@@ -27,7 +27,7 @@ public static class Localization
             {
                 if (rows[i][0] != "" && column < rows[i].Count)
                 {
-                    table[rows[i][0]] = rows[i][column];
+                    table[rows[i][0]] = rows[i][column].Replace("\\n", "\n");
                 }
             }
         }
