@@ -248,14 +248,19 @@ namespace UnityEngine
             return o as GameObject ?? ((Component)o).gameObject;
         }
 
-        internal static Object Instantiate(Object original)
+        internal static Object Instantiate(Object original, Transform parent)
         {
             GameObject source = GameObjectOf(original);
             if (source._prefabBuild == null)
             {
                 throw new NotSupportedException("Instantiate needs a prefab registered by the host: " + source.name);
             }
-            GameObject clone = Deferred(source._prefabBuild);
+            GameObject clone = Deferred(() =>
+            {
+                GameObject built = source._prefabBuild();
+                built.transform.SetParent(parent, false);
+                return built;
+            });
             clone.name = source.name + "(Clone)";
             return original is GameObject ? clone : (Object)clone.GetComponent(original.GetType());
         }
@@ -534,19 +539,19 @@ namespace UnityEngine
             }
             if (build != null)
             {
-                _buildScene = scene;
-                try
+                Deferred<object>(() =>
                 {
-                    Deferred<object>(() =>
+                    _buildScene = scene;
+                    try
                     {
                         build();
-                        return null;
-                    });
-                }
-                finally
-                {
-                    _buildScene = null;
-                }
+                    }
+                    finally
+                    {
+                        _buildScene = null;
+                    }
+                    return null;
+                });
             }
             return scene;
         }

@@ -80,16 +80,9 @@ namespace UnityEngine
             }
         }
 
-        public static T Instantiate<T>(T original) where T : Object
+        public static T Instantiate<T>(T original, Transform parent = null) where T : Object
         {
-            return (T)Engine.Instantiate(original);
-        }
-
-        public static T Instantiate<T>(T original, Transform parent) where T : Object
-        {
-            T clone = Instantiate(original);
-            Engine.GameObjectOf(clone).transform.SetParent(parent, false);
-            return clone;
+            return (T)Engine.Instantiate(original, parent);
         }
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
