@@ -141,7 +141,7 @@ namespace Pixel
 
         public static void CheckScriptsLineCount()
         {
-            string dirPath = System.IO.Directory.GetCurrentDirectory() + "\\Assets\\Scripts";
+            string dirPath = System.IO.Path.Combine(System.IO.Directory.GetCurrentDirectory(), "Assets", "Scripts");
 
             System.IO.DirectoryInfo dirInfo = new System.IO.DirectoryInfo(dirPath);
 
