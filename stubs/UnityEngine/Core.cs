@@ -13,7 +13,6 @@ namespace UnityEngine
         public static float deltaTime { get; private set; }
         public static float unscaledDeltaTime { get; private set; }
         public static float time { get; private set; }
-        public static float unscaledTime { get; private set; }
         public static int frameCount { get; internal set; }
 
         internal static void Advance(float dt)
@@ -21,13 +20,12 @@ namespace UnityEngine
             unscaledDeltaTime = dt;
             deltaTime = dt * timeScale;
             time += deltaTime;
-            unscaledTime += dt;
         }
 
         internal static void Reset()
         {
             timeScale = 1f;
-            deltaTime = unscaledDeltaTime = time = unscaledTime = 0f;
+            deltaTime = unscaledDeltaTime = time = 0f;
             frameCount = 0;
         }
     }
@@ -37,11 +35,6 @@ namespace UnityEngine
         public static void Log(object message)
         {
             Engine.Log(message?.ToString());
-        }
-
-        public static void LogWarning(object message)
-        {
-            Engine.Log("Warning: " + message);
         }
 
         public static void LogError(object message)
@@ -280,13 +273,9 @@ namespace UnityEngine
         }
     }
 
-    public class AndroidJavaClass : IDisposable
+    public class AndroidJavaClass
     {
         public AndroidJavaClass(string className)
-        {
-        }
-
-        public void Dispose()
         {
         }
     }

@@ -76,11 +76,6 @@ namespace UnityEngine
             return a + (b - a) * t;
         }
 
-        public static Vector3 LerpUnclamped(Vector3 a, Vector3 b, float t)
-        {
-            return a + (b - a) * t;
-        }
-
         public static Vector3 operator +(Vector3 a, Vector3 b)
         {
             return new Vector3(a.x + b.x, a.y + b.y, a.z + b.z);

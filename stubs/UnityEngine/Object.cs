@@ -125,7 +125,6 @@ namespace UnityEngine
 
         public Transform transform { get; private set; }
         public string tag { get; set; } = "Untagged";
-        public int layer { get; set; }
 
         public GameObject() : this("New Game Object")
         {
@@ -285,11 +284,6 @@ namespace UnityEngine
             return gameObject.GetComponent<T>();
         }
 
-        public Component GetComponent(Type type)
-        {
-            return gameObject.GetComponent(type);
-        }
-
         public T[] GetComponents<T>()
         {
             return gameObject.GetComponents<T>();
@@ -429,12 +423,6 @@ namespace UnityEngine
         {
             get { return _parent == null ? _localPosition : _parent.position + _localPosition; }
             set { _localPosition = _parent == null ? value : value - _parent.position; }
-        }
-
-        public Vector3 localEulerAngles
-        {
-            get { return _localEuler; }
-            set { _localEuler = value; }
         }
 
         public Vector3 eulerAngles

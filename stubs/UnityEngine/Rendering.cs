@@ -144,8 +144,6 @@ namespace UnityEngine
         private float _duration = 1f;
         private float _startLifetime = 1f;
 
-        public bool isPlaying { get; private set; }
-
         public MainModule main
         {
             get { return new MainModule(this); }
@@ -153,12 +151,6 @@ namespace UnityEngine
 
         public void Play()
         {
-            isPlaying = true;
-        }
-
-        public void Stop()
-        {
-            isPlaying = false;
         }
 
         public struct MainModule
@@ -206,10 +198,6 @@ namespace UnityEngine
     {
         private readonly Dictionary<string, AnimationState> _states = new Dictionary<string, AnimationState>();
 
-        public AnimationClip clip;
-
-        public bool isPlaying { get; private set; }
-
         public AnimationState this[string name]
         {
             get { return _states.TryGetValue(name, out AnimationState state) ? state : null; }
@@ -218,18 +206,14 @@ namespace UnityEngine
         public void AddClip(AnimationClip clip, string newName)
         {
             _states[newName] = new AnimationState { length = clip.length };
-            this.clip = this.clip ?? clip;
         }
 
-        public bool Play()
+        public void Play()
         {
-            isPlaying = clip != null;
-            return isPlaying;
         }
 
         public void Stop()
         {
-            isPlaying = false;
         }
     }
 
