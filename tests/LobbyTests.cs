@@ -109,6 +109,14 @@ namespace Game.Tests
             Assert.DoesNotContain("NewIcon", Screen());
         }
 
+        private static void AssertBothMuted(string settings)
+        {
+            Assert.Contains("BGMOnButton", settings);
+            Assert.Contains("SFXOnButton", settings);
+            Assert.DoesNotContain("BGMOffButton", settings);
+            Assert.DoesNotContain("SFXOffButton", settings);
+        }
+
         [Fact]
         public void SettingsTogglesAreSavedAndShownAgainAndLinksTutorialAndBackWork()
         {
@@ -116,11 +124,7 @@ namespace Game.Tests
             Run("click SettingsButton", "wait 0.5");
             Assert.Contains("BGMOffButton", Screen());
             Run("click BGMOffButton", "click SFXOffButton");
-            string settings = Screen();
-            Assert.Contains("BGMOnButton", settings);
-            Assert.Contains("SFXOnButton", settings);
-            Assert.DoesNotContain("BGMOffButton", settings);
-            Assert.DoesNotContain("SFXOffButton", settings);
+            AssertBothMuted(Screen());
             Assert.Equal(0f, AudioController.GetCategoryVolume("BGM"));
             Assert.Equal(0f, AudioController.GetCategoryVolume("SFX"));
 
@@ -128,11 +132,7 @@ namespace Game.Tests
             StartToLobby();
             Assert.Equal(0f, AudioController.GetCategoryVolume("BGM"));
             Run("click SettingsButton", "wait 0.5");
-            settings = Screen();
-            Assert.Contains("BGMOnButton", settings);
-            Assert.Contains("SFXOnButton", settings);
-            Assert.DoesNotContain("BGMOffButton", settings);
-            Assert.DoesNotContain("SFXOffButton", settings);
+            AssertBothMuted(Screen());
             Run("click BGMOnButton");
             Assert.Contains("BGMOffButton", Screen());
             Assert.Equal(1f, AudioController.GetCategoryVolume("BGM"));
