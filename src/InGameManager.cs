@@ -312,9 +312,15 @@ public class InGameManager : MonoSingleton<InGameManager>
     public void RefreshNoAdsButton()
     {
         UI_Lobby uiLobby = FindObjectOfType<UI_Lobby>();
-        if (uiLobby != null) uiLobby.RefreshNoAdsButton();
+        if (uiLobby != null)
+        {
+            uiLobby.RefreshNoAdsButton();
+        }
         UI_Result uiResult = FindObjectOfType<UI_Result>();
-        if (uiResult != null) uiResult.RefreshNoAdsButton();
+        if (uiResult != null)
+        {
+            uiResult.RefreshNoAdsButton();
+        }
     }
     #endregion
 }

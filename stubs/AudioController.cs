@@ -19,6 +19,7 @@ public class AudioController : MonoBehaviour
     {
         CurrentMusic = name;
         Played.Add((name, "BGM", GetCategoryVolume("BGM") * volume));
+        Debug.Log("[AudioController] PlayMusic " + name + " at volume " + GetCategoryVolume("BGM") * volume);
     }
 
     public static bool IsPlaying(string name)
@@ -29,6 +30,7 @@ public class AudioController : MonoBehaviour
     public static void SetCategoryVolume(string category, float volume)
     {
         _categoryVolumes[category] = volume;
+        Debug.Log("[AudioController] SetCategoryVolume " + category + " " + volume);
     }
 
     public static float GetCategoryVolume(string category)

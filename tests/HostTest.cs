@@ -17,7 +17,7 @@ namespace Game.Tests
     /// </summary>
     public abstract class HostTest
     {
-        protected static readonly string DataPath = Path.Combine(Path.GetTempPath(), "bwrun-tests-" + Environment.ProcessId);
+        protected static readonly string DataPath = Path.Combine(Path.GetTempPath(), "unity-game-tests-" + Environment.ProcessId);
 
         protected HostTest()
         {

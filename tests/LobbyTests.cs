@@ -227,6 +227,12 @@ namespace Game.Tests
             Assert.DoesNotContain("UI_Settings", screen);
             Assert.DoesNotContain("UI_ExitPopup", screen);
 
+            Run("key escape", "wait 0.5");
+            Assert.Single(Regex.Matches(Screen(), "ExitMessageLabel"));
+            Run("key escape", "wait 0.5");
+            screen = Screen();
+            Assert.DoesNotContain("ExitMessageLabel", screen);
+            Assert.Contains("StartButton", screen);
             Run("key escape", "wait 0.1");
             Assert.Contains("ExitMessageLabel", Screen());
             Run("click ExitNoButton", "wait 0.1");

@@ -33,6 +33,7 @@ public static class Prefabs
     private static GameObject ExitPopup()
     {
         UI_ExitPopup popup = Make.Add<UI_ExitPopup>(null, "UI_ExitPopup");
+        popup.gameObject.tag = "Popup";
         Make.Label(popup.gameObject, "ExitMessageLabel", 0f, 100f, "Do you want to quit?");
         Make.Buttons(popup.gameObject, popup, -150f, -100f, 300f, 0f, "ExitYesButton:OnClick_Yes", "ExitNoButton:OnClick_No");
         return popup.gameObject;

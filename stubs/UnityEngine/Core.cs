@@ -54,7 +54,7 @@ namespace UnityEngine
                 string path = Environment.GetEnvironmentVariable("UNITY_DATA_PATH");
                 if (string.IsNullOrEmpty(path))
                 {
-                    path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".bwrun");
+                    path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".unity-data");
                 }
                 Directory.CreateDirectory(path);
                 return path;
