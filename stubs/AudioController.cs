@@ -18,8 +18,9 @@ public class AudioController : MonoBehaviour
     public static void PlayMusic(string name, float volume = 1f)
     {
         CurrentMusic = name;
-        Played.Add((name, "BGM", GetCategoryVolume("BGM") * volume));
-        Debug.Log("[AudioController] PlayMusic " + name + " at volume " + GetCategoryVolume("BGM") * volume);
+        float playedVolume = GetCategoryVolume("BGM") * volume;
+        Played.Add((name, "BGM", playedVolume));
+        Debug.Log("[AudioController] PlayMusic " + name + " at volume " + playedVolume);
     }
 
     public static bool IsPlaying(string name)
