@@ -24,6 +24,7 @@ public class AdsManager : MonoSingleton<AdsManager>
 
     public delegate void OnRewardCallback(bool success);
     private OnRewardCallback _onRewardCallback = null;
+    private bool _rewardReceived = false;
 
     private Color _debugColor = Color.cyan;
     
@@ -294,16 +295,17 @@ public class AdsManager : MonoSingleton<AdsManager>
     {
         Custom.Debug.Log("OnRewardedVideoReceivedRewardEvent for ad unit id " + adUnitId + " currency:" + label +
                        " amount:" + amount, _debugColor);
+        _rewardReceived = true;
     }
 
     /// <summary>
-    /// Success is reported on close, not on the reward event, so closing the video counts as a
-    /// reward even if it was not watched to the end.
+    /// The result is reported on close, and is a success only when the reward event came first.
     /// </summary>
     private void OnRewardedVideoClosedEvent(string adUnitId)
     {
         Custom.Debug.Log("OnRewardedVideoClosedEvent: " + adUnitId, _debugColor);
-        _onRewardCallback(true);
+        _onRewardCallback(_rewardReceived);
+        _rewardReceived = false;
         MonoSingleton<AnalyticsManager>.Instance.CustomEvent("OnAds_Reward_Finish", null);
     }
 

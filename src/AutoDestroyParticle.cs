@@ -31,7 +31,7 @@ public class AutoDestroyParticle : MonoBehaviour {
 
     private IEnumerator AutoDestroy()
     {
-        yield return new WaitForSeconds(_startLifeTime);
+        yield return new WaitForSeconds(_destroyTime + _startLifeTime);
 
         Destroy(gameObject);
     }

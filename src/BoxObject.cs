@@ -39,13 +39,12 @@ public class BoxObject : MonoBehaviour
     void Start()
     {
         _particlePos = Vector3.up * 0.4f;
-        _lockCharacterImage.gameObject.SetActive(false);
     }
 
 
     /// <summary>
-    /// Awake runs during Instantiate for active objects, so the builder exists before the first
-    /// SetData.
+    /// Awake runs during Instantiate for active objects, so the builder exists and the lock image is
+    /// hidden before the first SetData.
     /// </summary>
     private void Awake()
     {
@@ -53,6 +52,7 @@ public class BoxObject : MonoBehaviour
         {
             _stringBuilder = new StringBuilder();
         }
+        _lockCharacterImage.gameObject.SetActive(false);
     }
 
     public void SetData(TBoxInfo boxInfo, Vector3 createPos)            // Box 갯수 넘어가면 풀링

@@ -120,7 +120,7 @@ public class CSVReader
             }
             else {
                 var table2 = new Dictionary<string, Dictionary<string, object>>(lessonList);
-                if (nextValues != null) table.Add(table2);
+                if (lessonList.Count > 0) table.Add(table2);
                 lessonList.Clear();
                 lessonList.Add(values[1], entry);
             }

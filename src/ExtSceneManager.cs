@@ -95,8 +95,8 @@ public class ExtSceneManager : MonoSingleton<ExtSceneManager>
 
     IEnumerator LoadSceneAsync(string sceneName)
     {
-        // The additive load is not awaited; only the unload of the previous scene is yielded on.
-        SceneManager.LoadSceneAsync(sceneName, LoadSceneMode.Additive);
+        // Waits for the additive load before unloading the previous scene and searching the new one.
+        yield return SceneManager.LoadSceneAsync(sceneName, LoadSceneMode.Additive);
 
         // Skips the unload when no previous scene name was recorded.
         if (string.IsNullOrEmpty(_previousScene.name) == false)

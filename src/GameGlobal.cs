@@ -2,6 +2,7 @@ using Pixel;
 using UnityEngine;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
 using System.Linq;
 using Facebook.Unity;
 
@@ -37,9 +38,9 @@ public class UserInfo
         ownedCharacterList = new int[]{ 1 };
         unlockCharacterList = new int[]{ 1 };
         ownedNoAds = 0;
-        // Stored as text in the current culture's format, so it must be read back with the same
+        // Stored as text in the invariant culture's format, so it reads back whatever the device's
         // culture.
-        timeRewardTime = DateTime.MinValue.ToString();
+        timeRewardTime = DateTime.MinValue.ToString(CultureInfo.InvariantCulture);
     }
 }
 

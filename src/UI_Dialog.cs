@@ -49,7 +49,7 @@ public static class UI_Dialog
 		}
 		if (_parent == null)
 		{
-			_parent = UICamera.current.gameObject;
+			_parent = UnityEngine.Object.FindObjectOfType<UICamera>().gameObject;
 		}
 		GameObject gameObject = NGUITools.AddChild(_parent, _selectPrefab);
 		gameObject.transform.localPosition = Vector3.back * 1000f;

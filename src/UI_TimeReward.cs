@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using Pixel;
 using UnityEngine;
 
@@ -78,9 +79,8 @@ public class UI_TimeReward : MonoBehaviour
 
     private void CheckTime()
     {
-        // Expects the saved time in the format DateTime.ToString writes, since claims store it
-        // that way and parse it back with the same culture.
-        _previousDateTime = DateTime.Parse(MonoSingleton<GameGlobal>.Instance._userInfo.timeRewardTime);
+        // Claims store the time in the invariant culture's format and parse it back with it.
+        _previousDateTime = DateTime.Parse(MonoSingleton<GameGlobal>.Instance._userInfo.timeRewardTime, CultureInfo.InvariantCulture);
 
         TimeSpan result = DateTime.Now - _previousDateTime;
 
@@ -98,7 +98,7 @@ public class UI_TimeReward : MonoBehaviour
         MonoSingleton<AnalyticsManager>.Instance.CustomEvent("OnGamePlay_FreeRewardCount");
         MonoSingleton<GameGlobal>.Instance._userInfo.gold += TableManager._gameFactor.rewardValue;
         // Stores the claim time as local time, matching the DateTime.Now comparison in Update.
-        MonoSingleton<GameGlobal>.Instance._userInfo.timeRewardTime = System.DateTime.Now.ToString();
+        MonoSingleton<GameGlobal>.Instance._userInfo.timeRewardTime = System.DateTime.Now.ToString(CultureInfo.InvariantCulture);
         MonoSingleton<GameGlobal>.Instance.SaveUserInfo();
 
         // Rereads the just-saved time so the button locks again and the countdown restarts.

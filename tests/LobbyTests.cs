@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Threading;
@@ -156,10 +157,12 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void ReviewYesOpensTheStoreAndThanksOnReturnNoShowsBadRating()
+        public void ReviewOutsideAClickAsksYesOpensTheStoreAndThanksOnReturnNoShowsBadRating()
         {
             StartToLobby();
-            Run("click ReviewButton", "wait 0.1");
+            UICamera.current = null;
+            InGameManager.Instance.Review();
+            Run("wait 0.1");
             Assert.Contains("UI_DialogSelect/MessageLabel \"Do you enjoy the game?\"", Screen());
             Assert.Contains("Yes/YesLabel \"Yes\"", Screen());
             string yes = Run("click YesButton", "wait 0.1");
@@ -179,11 +182,11 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void GiftCountsDownUnlocksAtZeroAndAClaimPaysSavesAndRestarts()
+        public void GiftCountsDownUnlocksAtZeroAndAClaimPaysSavesAndRestartsInAnyCulture()
         {
             StartToLobby();
             Assert.DoesNotContain("(disabled)", Screen());
-            LobbyWith(p => p.timeRewardTime = DateTime.Now.AddSeconds(-297).ToString());
+            LobbyWith(p => p.timeRewardTime = DateTime.Now.AddSeconds(-297).ToString(CultureInfo.InvariantCulture));
             Assert.Contains("GiftButton (disabled)", Screen());
             string shown = "";
             for (int i = 0; i < 100 && Screen().Contains("RemainTimeLabel"); i++)
@@ -196,6 +199,8 @@ namespace Game.Tests
             Assert.Matches("^(00:00:03 )?00:00:02 00:00:01 $", shown);
             Assert.DoesNotContain("(disabled)", Screen());
 
+            CultureInfo culture = CultureInfo.CurrentCulture;
+            CultureInfo.CurrentCulture = new CultureInfo("th-TH");
             Run("click GiftButton", "wait 0.05");
             string lobby = Screen();
             Assert.Contains("GoldLabel \"150\"", lobby);
@@ -207,6 +212,12 @@ namespace Game.Tests
             Assert.Equal(Profile.timeRewardTime, Saved().timeRewardTime);
             Run("wait 1.1");
             Assert.DoesNotContain("RewardGoldLabel", Screen());
+
+            CultureInfo.CurrentCulture = new CultureInfo("en-US");
+            StartToLobby();
+            CultureInfo.CurrentCulture = culture;
+            Assert.Contains("GiftButton (disabled)", Screen());
+            Assert.Matches("RemainTimeLabel \"00:0(4:59|5:00)\"", Screen());
         }
 
         [Fact]

@@ -87,7 +87,7 @@ namespace Game.Tests
             string folder = Path.Combine(AppContext.BaseDirectory, "Resources", "tparts");
             Directory.CreateDirectory(folder);
             File.WriteAllText(Path.Combine(folder, "Rows.txt"), AES.AESEncrypt256("group,key,count,rate,weight,note\nstring,string,int,double,float,string\n"
-                + "A,a1,1,1.5,0.25,\"x, y\"\nA,a2,2,2.5,0.5,z\nB,b1,3,3.5,0.75,w\n", "REPLACE_WITH_32_BYTE_AES_KEY_000"));
+                + "A,a1,1,1.5,0.25,\"x, y\"\nA,a2,2,2.5,0.5,z\n\nB,b1,3,3.5,0.75,w\nC,c1,4,4.5,1,v\n", "REPLACE_WITH_32_BYTE_AES_KEY_000"));
             List<Row> rows = new List<Row>();
             List<List<Row>> groups = new List<List<Row>>();
             try
@@ -99,15 +99,15 @@ namespace Game.Tests
             {
                 Directory.Delete(folder, true);
             }
-            Assert.Equal(new[] { "a1", "a2", "b1" }, rows.Select(r => r.key));
+            Assert.Equal(new[] { "a1", "a2", "b1", "c1" }, rows.Select(r => r.key));
             Assert.Equal(("A", 1, 1.5, 0.25f), (rows[0].group, rows[0].count, rows[0].rate, rows[0].weight));
             Assert.Contains("x, y", rows[0].note);
-            Assert.Equal(new[] { "a1 a2", "b1" }, groups.Select(g => string.Join(" ", g.Select(r => r.key))));
+            Assert.Equal(new[] { "a1 a2", "b1", "c1" }, groups.Select(g => string.Join(" ", g.Select(r => r.key))));
             Assert.Equal(3, groups[1][0].count);
 
             CSVReader.LoadTable("DataTable/LanguageData", rows);
             CSVReader.LoadTable("", rows);
-            Assert.Equal(3, rows.Count);
+            Assert.Equal(4, rows.Count);
             Assert.Equal(new[] { "Error: .csv file is empty!", "Error: Cannot found .csv file : " }, _log);
         }
 
@@ -203,13 +203,14 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void AutoDestroyParticleDestroysAfterTheLongestStartLifetime()
+        public void AutoDestroyParticleDestroysAfterTheLongestDurationAndStartLifetime()
         {
             GameObject go = new GameObject("Coin");
             Particle(go.transform, 0.3f);
-            Particle(go.transform, 0.8f);
+            ParticleSystem.MainModule main = Particle(go.transform, 0.8f).main;
+            main.duration = 1.2f;
             go.AddComponent<AutoDestroyParticle>();
-            Engine.Run(0.7f);
+            Engine.Run(1.9f);
             Assert.True(go != null);
             Engine.Run(0.2f);
             Assert.True(go == null);

@@ -106,9 +106,22 @@ namespace Game.Tests
             Assert.Contains("GoldLabel \"1\"", screen);
             Assert.DoesNotContain("Box_4/Coin", screen);
             Assert.Contains("Box_7/Coin", screen);
-            Assert.Equal(4.8f, X("FX_Item_Gold_hit(Clone)"), 2);
-            Run("wait 1");
-            Assert.Null(GameObject.Find("FX_Item_Gold_hit(Clone)"));
+            GameObject effect = GameObject.Find("FX_Item_Gold_hit(Clone)");
+            Assert.Equal(4.8f, effect.transform.position.x, 2);
+            Run("wait 2");
+            Assert.True(effect == null);
+        }
+
+        [Fact]
+        public void ALevelEndAmongTheFirstBoxesShowsItsLockedCharacter()
+        {
+            StartToLobby();
+            FieldInfo platformCount = typeof(Pixel.GameLevelData).GetField("platformCount");
+            platformCount.SetValue(TableManager._gameLevelTable.Values[2], 35);
+            platformCount.SetValue(TableManager._gameLevelTable.Values[3], 40);
+            Profile.currentLevel = 2;
+            Run("click StartButton", "wait 3");
+            Assert.Matches("Box_40/LockCharacter \"Char02_[WB]\"", Screen());
         }
 
         [Fact]

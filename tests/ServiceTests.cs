@@ -149,7 +149,7 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void Ads_InterstitialIsRequestedAgainAfterDismissOrExpiry_RewardedReportsTrueOnCloseElseFalse()
+        public void Ads_InterstitialIsRequestedAgainAfterDismissOrExpiry_RewardedReportsTrueOnlyWhenRewarded()
         {
             Start();
             Run("wait 0.1");
@@ -168,8 +168,11 @@ namespace Game.Tests
             AdsManager.Instance.RequestReward(results.Add);
             MoPubAndroid.FailNextRewardedPlay = true;
             AdsManager.Instance.RequestReward(results.Add);
-            Assert.Equal(new[] { true, false, false, false }, results);
-            Assert.Equal(new[] { "Reward_AD1", "Reward_AD1_Finish" }, SingularSDK.Events);
+            MoPubAndroid.CloseNextRewardedEarly = true;
+            AdsManager.Instance.RequestReward(results.Add);
+            AdsManager.Instance.RequestReward(results.Add);
+            Assert.Equal(new[] { true, false, false, false, false, true }, results);
+            Assert.Equal(new[] { "Reward_AD1", "Reward_AD1_Finish", "Reward_AD1", "Reward_AD1_Finish", "Reward_AD1", "Reward_AD1_Finish" }, SingularSDK.Events);
         }
 
         #endregion

@@ -29,10 +29,11 @@ public class MoPubAndroid : MoPubBase
     private static readonly HashSet<string> _loaded = new HashSet<string>();
     private static readonly HashSet<string> _banners = new HashSet<string>();
 
-    // Test hooks, each used up by the next rewarded request (load, expire) or show (play).
+    // Test hooks, each used up by the next rewarded request (load, expire) or show (play, close before the reward).
     public static bool FailNextRewardedLoad;
     public static bool ExpireNextRewarded;
     public static bool FailNextRewardedPlay;
+    public static bool CloseNextRewardedEarly;
 
     public static bool IsSdkInitialized { get; private set; }
     public static bool BannerShown { get; private set; }
@@ -115,7 +116,11 @@ public class MoPubAndroid : MoPubBase
             return;
         }
         MoPubManager.OnRewardedVideoShownEvent?.Invoke(adUnitId);
-        MoPubManager.OnRewardedVideoReceivedRewardEvent?.Invoke(adUnitId, "Reward", 1f);
+        if (!CloseNextRewardedEarly)
+        {
+            MoPubManager.OnRewardedVideoReceivedRewardEvent?.Invoke(adUnitId, "Reward", 1f);
+        }
+        CloseNextRewardedEarly = false;
         MoPubManager.OnRewardedVideoClosedEvent?.Invoke(adUnitId);
     }
 
@@ -123,7 +128,7 @@ public class MoPubAndroid : MoPubBase
     {
         _loaded.Clear();
         _banners.Clear();
-        FailNextRewardedLoad = ExpireNextRewarded = FailNextRewardedPlay = false;
+        FailNextRewardedLoad = ExpireNextRewarded = FailNextRewardedPlay = CloseNextRewardedEarly = false;
         IsSdkInitialized = BannerShown = false;
         foreach (FieldInfo field in typeof(MoPubManager).GetFields(BindingFlags.Static | BindingFlags.Public))
         {
