@@ -112,7 +112,7 @@ public class AdsManager : MonoSingleton<AdsManager>
 
     private void RegisterEventListener()
     {
-        MoPubManager.OnSdkInitalizedEvent += OnSdkInitializedEvent;
+        MoPubManager.OnSdkInitializedEvent += OnSdkInitializedEvent;
         MoPubManager.OnConsentStatusChangedEvent += OnConsentStatusChangedEvent;
         MoPubManager.OnConsentDialogLoadedEvent += OnConsentDialogLoadedEvent;
         MoPubManager.OnConsentDialogFailedEvent += OnConsentDialogFailedEvent;

@@ -5,10 +5,10 @@
     public class AnalyticsConstants
     {
         public const string Firststep = "Firststep";
-        public const string Firtst_InLobby = "1st_InLobby";
-        public const string Firtst_Play = "1st_Play";
-        public const string Firtst_Restart = "1st_Restart";
-        public const string Firtst_Other = "1st_Other";
+        public const string First_InLobby = "1st_InLobby";
+        public const string First_Play = "1st_Play";
+        public const string First_Restart = "1st_Restart";
+        public const string First_Other = "1st_Other";
         public const string Play_1st = "Play_1st";
         public const string Play_3rd = "Play_3rd";
         public const string Play_5rd = "Play_5rd";

@@ -11,7 +11,7 @@ public class BoxFactory
 {
     List<GameLevelData> _gameLevelList;                // 테이블 저장되는곳
     GameLevelData _currentLevelData;
-    E_DEGREE _prevDgree;
+    E_DEGREE _prevDegree;
     
     int _currentLevel;
     int _tableLastLevel;
@@ -24,7 +24,7 @@ public class BoxFactory
         // Rows come in the order of the table's Values. Each level's rows must be adjacent, sorted
         // by level.
         _gameLevelList = TableManager._gameLevelTable.Values.ToList();
-        _prevDgree = E_DEGREE.DEGREE_1;
+        _prevDegree = E_DEGREE.DEGREE_1;
 
         _currentLevel = currentlevel;                  // 실제 레벨
         // The highest level is read from the last row, so the table must end with its top level.
@@ -80,7 +80,7 @@ public class BoxFactory
         return data;
     }
 
-    int[] m_TypePrcent = new int[4];
+    int[] m_TypePercent = new int[4];
     int m_MaxPercent = 0;
     int m_Compare = 0;
     int m_rand;
@@ -89,25 +89,25 @@ public class BoxFactory
     {
         m_MaxPercent = 0;
         m_Compare = 0;
-        m_TypePrcent[0] = _currentLevelData.platformTypeRate1;
-        m_TypePrcent[1] = _currentLevelData.platformTypeRate2;
+        m_TypePercent[0] = _currentLevelData.platformTypeRate1;
+        m_TypePercent[1] = _currentLevelData.platformTypeRate2;
         // Slot 2 takes Rate4 and slot 3 takes Rate3; the slot index is cast straight to
         // E_BOX_TYPE.
-        m_TypePrcent[2] = _currentLevelData.platformTypeRate4;
-        m_TypePrcent[3] = _currentLevelData.platformTypeRate3;
+        m_TypePercent[2] = _currentLevelData.platformTypeRate4;
+        m_TypePercent[3] = _currentLevelData.platformTypeRate3;
 
-        for(int i=0 ; i < m_TypePrcent.Length; i++)
+        for(int i=0 ; i < m_TypePercent.Length; i++)
         {
-            m_MaxPercent += m_TypePrcent[i];
+            m_MaxPercent += m_TypePercent[i];
         }
 
         // Weighted pick; the int max is excluded. With weights 50,30,10,10 a roll of 75 passes 50
         // and stops at 80, giving index 1. All weights zero roll 0, fall through and give BASE.
         m_rand = Random.Range(0, m_MaxPercent);
         
-        for (int i=0; i<m_TypePrcent.Length; i++)
+        for (int i=0; i<m_TypePercent.Length; i++)
         {
-            m_Compare += m_TypePrcent[i];
+            m_Compare += m_TypePercent[i];
             if(m_Compare > m_rand)
             {
                 return (E_BOX_TYPE) i;
@@ -154,16 +154,16 @@ public class BoxFactory
         switch (pivot)
         {
             case E_PIVOT.CENTER:
-                degree = _prevDgree;
+                degree = _prevDegree;
                 break;
             case E_PIVOT.UP:
-                degree = _prevDgree;
+                degree = _prevDegree;
                 // Height moves at most one step per box and stops at DEGREE_3 going up.
                 if(degree != E_DEGREE.DEGREE_3)
                     degree++;
                 break;
             case E_PIVOT.DOWN:
-                degree = _prevDgree;
+                degree = _prevDegree;
                 // Going down stops at the enum value 0.
                 if(degree != 0)
                     degree--;
@@ -171,7 +171,7 @@ public class BoxFactory
         }
 
         // Kept so the next box steps from this height.
-        _prevDgree = degree;
+        _prevDegree = degree;
         return degree;
     }
 

@@ -82,9 +82,9 @@ public class BoxManager : MonoBehaviour
     private void CreateBox(int index)
     {
         GameObject go = Instantiate(_boxPrefab, new Vector3(0, -10f, 0), Quaternion.identity) as GameObject;
-        BoxObject _box = go.GetComponent<BoxObject>();
-        _box.transform.parent = transform;
-        _boxObjectList.Add(_box);
+        BoxObject box = go.GetComponent<BoxObject>();
+        box.transform.parent = transform;
+        _boxObjectList.Add(box);
     }
 
     /// <summary>

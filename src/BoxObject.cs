@@ -181,7 +181,7 @@ public class BoxObject : MonoBehaviour
             _levelUpFlag.SetActive(true);
             // A level-up box never shows a coin.
             _coinObject.SetActive(false);
-            if (IslockCharacter())
+            if (IsLockCharacter())
             {
                 _lockCharacterImage.gameObject.SetActive(true);
                 SetLockCharacterImage();
@@ -198,21 +198,21 @@ public class BoxObject : MonoBehaviour
         }
     }
 
-    bool IslockCharacter()
+    bool IsLockCharacter()
     {
         if (_boxInfo._lockCharacterId < 1)
         {
             return false;
         }
         
-        bool k = MonoSingleton<GameGlobal>.Instance._userInfo.unlockCharacterList.Contains(_boxInfo._lockCharacterId);
+        bool isUnlocked = MonoSingleton<GameGlobal>.Instance._userInfo.unlockCharacterList.Contains(_boxInfo._lockCharacterId);
         // Side effect: an already unlocked id is cleared, so GetLockCharacter then returns 0.
-        if(k == true)
+        if(isUnlocked == true)
         {
             _boxInfo._lockCharacterId = 0;
         }
 
-        return !k;
+        return !isUnlocked;
     }
 
     /// <summary>

@@ -83,11 +83,10 @@ public class CSVReader
                 continue;
             }
 
-            string[] nextValues = null;
-            // nextValues actually holds the previous row, used to tell whether this row extends
-            // the current group.
+            string[] prevValues = null;
+            // The previous row, used to tell whether this row extends the current group.
             if (i > idx1 + 1) {
-                nextValues = Regex.Split(lines[i-1], SPLIT_RE);
+                prevValues = Regex.Split(lines[i-1], SPLIT_RE);
             }
 
             Dictionary<string, object> entry = new Dictionary<string, object>();
@@ -114,7 +113,7 @@ public class CSVReader
                 entry.Add(header[j], finalValue);
             }
 
-            if (nextValues != null && values[0] == nextValues[0]) {
+            if (prevValues != null && values[0] == prevValues[0]) {
                 // Two rows in one group with the same second-column value throw on Add.
                 lessonList.Add(values[1], entry);
             }
@@ -126,8 +125,8 @@ public class CSVReader
             }
             // When the following line is missing or has an empty first field, the open group is
             // closed and added.
-            var values2 = (i + 1 < lines.Length) ? Regex.Split(lines[i+1], SPLIT_RE) : null;
-            if (values2 == null || string.IsNullOrEmpty(values2[0])) {
+            var nextValues = (i + 1 < lines.Length) ? Regex.Split(lines[i+1], SPLIT_RE) : null;
+            if (nextValues == null || string.IsNullOrEmpty(nextValues[0])) {
                 var table2 = new Dictionary<string, Dictionary<string, object>>(lessonList);
                 table.Add(table2);
                 lessonList.Clear();

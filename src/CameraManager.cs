@@ -19,7 +19,7 @@ public class CameraManager : MonoBehaviour
 
     void Start ()
     {
-        InGameManager.Instance._camMnager = this;
+        InGameManager.Instance._camManager = this;
         _playerTransform = _playerObject.transform;
     }
 

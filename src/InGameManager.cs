@@ -12,7 +12,7 @@ public class InGameManager : MonoSingleton<InGameManager>
     [HideInInspector] public UIRoot_InGame _uiRoot = null;                  // UIRoot_InGame
     [HideInInspector] public PlayerController _playerController = null;     // PlayerController
     [HideInInspector] public BoxManager _boxManager = null;                 // BoxManager
-    [HideInInspector] public CameraManager _camMnager = null;               // CameraManager
+    [HideInInspector] public CameraManager _camManager = null;               // CameraManager
     [HideInInspector] public BackgroundManager _backgroundManager = null;   // BackgroundManager
     [HideInInspector] public PlayerObject _playerObject = null;             // 캐릭터 오브젝트
     #endregion
@@ -36,7 +36,7 @@ public class InGameManager : MonoSingleton<InGameManager>
             NGUITools.AddChild(_uiRoot._uiCamera.gameObject, Resources.Load("Prefab/UI/UI_Tutorial") as GameObject);
         }
 
-        ChanageState(INGAME_STATE.INIT);
+        ChangeState(INGAME_STATE.INIT);
     }
 
     /// <summary>
@@ -48,7 +48,7 @@ public class InGameManager : MonoSingleton<InGameManager>
         {
             case INGAME_STATE.INIT:
                 {
-                    ChanageState(INGAME_STATE.READY);
+                    ChangeState(INGAME_STATE.READY);
                     break;
                 }
 
@@ -75,7 +75,7 @@ public class InGameManager : MonoSingleton<InGameManager>
                         {
                             _playerObject.gameObject.SetActive(false);
                             _boxManager.gameObject.SetActive(false);
-                            _camMnager.EnableRenderTextureCamera(false);
+                            _camManager.EnableRenderTextureCamera(false);
                             
                             _uiRoot.ShowResultUI();
                         }
@@ -86,7 +86,7 @@ public class InGameManager : MonoSingleton<InGameManager>
     }
 
     // 상태 변경
-    private void ChanageState(INGAME_STATE gameState)
+    private void ChangeState(INGAME_STATE gameState)
     {
         // The state field is set after the entry actions, so code running during them still sees
         // the previous state.
@@ -109,7 +109,7 @@ public class InGameManager : MonoSingleton<InGameManager>
                     // Must run before _playerObject.Init, which may read the freshly set box data.
                     _boxManager.Init();
                     _backgroundManager.Init();
-                    _camMnager.Init();
+                    _camManager.Init();
                     _playerObject.Init();
 
                     break;
@@ -131,8 +131,8 @@ public class InGameManager : MonoSingleton<InGameManager>
 
             case INGAME_STATE.GAMEOVER:
                 {
-                    _camMnager.GameOver();
-                    _camMnager.EnableRenderTextureCamera(true, _playerObject.transform.position.y);
+                    _camManager.GameOver();
+                    _camManager.EnableRenderTextureCamera(true, _playerObject.transform.position.y);
                     // Sent before gold is added, with this run's coins only.
                     AnalyticsManager.Instance.CustomEvent("OnGold_Get_GamePlay", _coinCount);
                     // Score 및 Best Score 저장
@@ -166,7 +166,7 @@ public class InGameManager : MonoSingleton<InGameManager>
         if (_inGameState == INGAME_STATE.READY)
         {
             _playCount++;
-            ChanageState(INGAME_STATE.PLAYING);
+            ChangeState(INGAME_STATE.PLAYING);
         }
     }
 
@@ -174,13 +174,13 @@ public class InGameManager : MonoSingleton<InGameManager>
     {
         _deadBoxCount = deadBoxCount;
         AudioController.Play("SFX_Dead");
-        ChanageState(INGAME_STATE.GAMEOVER);
+        ChangeState(INGAME_STATE.GAMEOVER);
     }
 
     public void RestartGame()
     {
         AnalyticsManager.Instance.CustomEvent("OnGamePlay_ReStart", null);
-        ChanageState(INGAME_STATE.INIT);
+        ChangeState(INGAME_STATE.INIT);
     }
 
     public void Success(int score)

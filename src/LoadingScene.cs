@@ -12,7 +12,7 @@ public class LoadingScene : BaseScene
 
 	private void Start()
 	{
-		string @string = PlayerPrefs.GetString("LoadScene", SCENE_TYPE.InGameScene.ToString());
-		StartCoroutine(ExtSceneManager.Instance.GotoSceneAsyncWithLoading(@string, _uiRoot_Loading, LOADING_STYLE.CircleMask));
+		string sceneName = PlayerPrefs.GetString("LoadScene", SCENE_TYPE.InGameScene.ToString());
+		StartCoroutine(ExtSceneManager.Instance.GotoSceneAsyncWithLoading(sceneName, _uiRoot_Loading, LOADING_STYLE.CircleMask));
 	}
 }

@@ -12,7 +12,7 @@ public class PlayerObject : MonoBehaviour
     public SpriteRenderer[] _spriteRenderer; // 0 : White , 1 : Black
     public ParticleSystemRenderer _prticleRenderer;
     public ParticleSystem _prticleSystems;
-    private ParticleSystem.MainModule _prticleModules;
+    private ParticleSystem.MainModule _particleModule;
     public GameObject _playerBody;
 
     private BoxManager _boxManager;
@@ -34,7 +34,7 @@ public class PlayerObject : MonoBehaviour
     /// True by default; Start copies InGameSetting._isGameover, and when false a colour mismatch
     /// never ends the run.
     /// </summary>
-    private bool _isGameOever = true;
+    private bool _isGameOver = true;
 
     public ParticleSystem _changeParticle;
     private Transform _fxTransform;
@@ -48,12 +48,12 @@ public class PlayerObject : MonoBehaviour
         _jumpAnimation = _animation["PlayerJumpAnimation"];
         // The MainModule is a struct wrapper, so the copy taken from .main still writes through to
         // the particle system when startColor is set.
-        _prticleModules = new ParticleSystem.MainModule();
-        _prticleModules = _prticleSystems.main;
+        _particleModule = new ParticleSystem.MainModule();
+        _particleModule = _prticleSystems.main;
         _fxTransform = _animation.transform;
 
         var inGameSetting = FindObjectOfType<InGameSetting>();
-        _isGameOever = inGameSetting._isGameover;
+        _isGameOver = inGameSetting._isGameover;
 
         _whiteColor = Pixel.Utils.HexToColor("FFC56F");
         _blackColor = Pixel.Utils.HexToColor("21373C");
@@ -101,7 +101,7 @@ public class PlayerObject : MonoBehaviour
     /// </summary>
     private bool IsGameOver()
     {
-        if (!_isGameOever) return false;
+        if (!_isGameOver) return false;
 
         if (_color != _boxManager.GetBoxColor(_currentBoxIndex)) {
             _animation.Stop();
@@ -139,7 +139,7 @@ public class PlayerObject : MonoBehaviour
                 // already goes the new way.
                 _isReverse = !_isReverse;
                 _boxManager.SetReverseBoxObject(_isReverse, _currentBoxIndex);
-                MonoSingleton<InGameManager>.Instance._camMnager.SetReverse(_isReverse);
+                MonoSingleton<InGameManager>.Instance._camManager.SetReverse(_isReverse);
                 // After a reversal, the next 4 forward jumps skip SetNextBoxObject.
                 _reverseCount = 4;
                 AudioController.Play("SFX_Gimmick_Turn");
@@ -271,13 +271,13 @@ public class PlayerObject : MonoBehaviour
                 _color = E_COLOR.WHITE;
                 _spriteRenderer[0].enabled = true;
                 _spriteRenderer[1].enabled = false;
-                _prticleModules.startColor = _whiteColor;
+                _particleModule.startColor = _whiteColor;
                 break;
             case E_COLOR.BLACK:
                 _color = E_COLOR.BLACK;
                 _spriteRenderer[0].enabled = false;
                 _spriteRenderer[1].enabled = true;
-                _prticleModules.startColor = _blackColor;
+                _particleModule.startColor = _blackColor;
                 break;
         }
     }

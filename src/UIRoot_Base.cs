@@ -12,7 +12,7 @@ public class UIRoot_Base : UpdatableMonoBehaviour
 
     private GameObject _uiWaiting = null;
 
-    protected virtual void InitComponets()
+    protected virtual void InitComponents()
     {
         _camera = GetComponentInChildren<Camera>(true);
         _uiCamera = GetComponentInChildren<UICamera>(true);

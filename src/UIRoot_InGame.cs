@@ -26,7 +26,7 @@ public class UIRoot_InGame : UIRoot_Base
     void Awake()
     {
 		//일단 UIRoot_Base를 먼저 호출한다.
-		InitComponets();
+		InitComponents();
     }
 
 	void Start () {

@@ -7,7 +7,7 @@ public class UIRoot_Intro : UIRoot_Base
 
     void Awake()
     {
-		InitComponets();
+		InitComponents();
     }
 
 	void Start () {

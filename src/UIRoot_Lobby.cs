@@ -13,7 +13,7 @@ public class UIRoot_Lobby : UIRoot_Base
     void Awake()
     {
 		//일단 UIRoot_Base를 먼저 호출한다.
-		InitComponets();
+		InitComponents();
     }
 
 	// Use this for initialization

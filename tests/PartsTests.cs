@@ -129,11 +129,11 @@ namespace Game.Tests
         public void UtilsReadDataFilesTheScreenAndCountScriptLines()
         {
             string note = Path.Combine(DataPath, "Note.json");
-            Assert.False(Utils.ExsistsFile("Note"));
+            Assert.False(Utils.ExistsFile("Note"));
             File.WriteAllText(note, "");
-            Assert.False(Utils.ExsistsFile("Note"));
+            Assert.False(Utils.ExistsFile("Note"));
             File.WriteAllText(note, "{}");
-            Assert.True(Utils.ExsistsFile("Note"));
+            Assert.True(Utils.ExistsFile("Note"));
             Assert.Equal(new byte[] { (byte)'{', (byte)'}' }, Utils.LoadFile("Note.json"));
 
             Texture2D none = null, shot = new Texture2D(4, 4);

@@ -15,7 +15,7 @@ namespace Pixel
 			return File.ReadAllBytes (_basePath + fileName);
 		}
 				
-		public static bool ExsistsFile(string fileName)
+		public static bool ExistsFile(string fileName)
 		{
 			string data = string.Empty;
 

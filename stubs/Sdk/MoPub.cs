@@ -41,7 +41,7 @@ public class MoPubAndroid : MoPubBase
     public static void InitializeSdk(SdkConfiguration sdkConfiguration)
     {
         IsSdkInitialized = true;
-        MoPubManager.OnSdkInitalizedEvent?.Invoke(sdkConfiguration.AdUnitId);
+        MoPubManager.OnSdkInitializedEvent?.Invoke(sdkConfiguration.AdUnitId);
     }
 
     public static void LoadBannerPluginsForAdUnits(string[] adUnitIds)
@@ -139,7 +139,7 @@ public class MoPubAndroid : MoPubBase
 
 public static class MoPubManager
 {
-    public static Action<string> OnSdkInitalizedEvent;
+    public static Action<string> OnSdkInitializedEvent;
     public static Action<MoPubBase.Consent.Status, MoPubBase.Consent.Status, bool> OnConsentStatusChangedEvent;
     public static Action OnConsentDialogLoadedEvent;
     public static Action<string> OnConsentDialogFailedEvent;
