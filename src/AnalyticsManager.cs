@@ -419,8 +419,6 @@ public class AnalyticsManager : MonoSingleton<AnalyticsManager>
 
     private void LogFacebookEvent(string eventName, float valueToSum = 0)
     {
-        var parameters = new System.Collections.Generic.Dictionary<string, object>();
-        // Parameters are sent as null, so the dictionary built above does not reach Facebook.
         Facebook.Unity.FB.LogAppEvent(eventName, valueToSum: valueToSum, parameters: null);
     }
 

@@ -14,7 +14,6 @@ public class BaseScene : MonoBehaviour
 
 	public void ChangeScene(SCENE_TYPE sceneType, bool useLoadingScene = true)
 	{
-		LoadSceneMode sceneMode_ = ((!useLoadingScene) ? LoadSceneMode.Single : LoadSceneMode.Additive);
-		ExtSceneManager.Instance.GotoScene(sceneType.ToString(), sceneMode_, useLoadingScene);
+		ExtSceneManager.Instance.GotoScene(sceneType.ToString(), useLoadingScene ? LoadSceneMode.Additive : LoadSceneMode.Single, useLoadingScene);
 	}
 }

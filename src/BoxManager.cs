@@ -7,7 +7,7 @@ using UnityEngine;
 /// </summary>
 public class BoxManager : MonoBehaviour
 {
-    private const int BOX_COUNT = 20;      // 박스 개수
+    private const int BOX_COUNT = Constants.BOX_CREATE_MAX;      // 박스 개수
 
     public GameObject _boxPrefab;           // 박스 프리팹
     public Transform _startPosition;        // 시작점
@@ -81,7 +81,7 @@ public class BoxManager : MonoBehaviour
 
     private void CreateBox(int index)
     {
-        GameObject go = Instantiate(_boxPrefab, new Vector3(0, -10f, 0), Quaternion.identity) as GameObject;
+        GameObject go = Instantiate(_boxPrefab, new Vector3(0, -10f, 0), Quaternion.identity);
         BoxObject box = go.GetComponent<BoxObject>();
         box.transform.parent = transform;
         _boxObjectList.Add(box);
@@ -159,7 +159,7 @@ public class BoxManager : MonoBehaviour
         }
 
         // Marks the box four behind, wrapping: index 2 gives 2 - 4 = -2, i.e. box 18.
-        int returnIndex = currentIndex - 4;
+        int returnIndex = currentIndex - Constants.BOX_REVERSE_CREATE;
         if (returnIndex < 0)
         {
             returnIndex = BOX_COUNT + returnIndex;

@@ -52,7 +52,7 @@ public class EffectManager : MonoSingleton<EffectManager>
 
         // A new instance is made only when no pooled copy is free; its name is set to the prefab
         // name so OnFinishedEffect can find the holder.
-        GameObject goEffect = Instantiate(effectPrefab) as GameObject;
+        GameObject goEffect = Instantiate(effectPrefab);
         goEffect.transform.position = position;
         goEffect.name = effectPrefab.name;
 

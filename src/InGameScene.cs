@@ -7,7 +7,7 @@ public class InGameScene : BaseScene
 	{
 		get
 		{
-			return (UIRoot_InGame)(object)_uiRoot;
+			return (UIRoot_InGame)_uiRoot;
 		}
 	}
 

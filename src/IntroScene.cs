@@ -7,7 +7,7 @@ public class IntroScene : BaseScene
 	{
 		get
 		{
-			return (UIRoot_Intro)(object)_uiRoot;
+			return (UIRoot_Intro)_uiRoot;
 		}
 	}
 

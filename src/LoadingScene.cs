@@ -6,7 +6,7 @@ public class LoadingScene : BaseScene
 	{
 		get
 		{
-			return (UIRoot_Loading)(object)_uiRoot;
+			return (UIRoot_Loading)_uiRoot;
 		}
 	}
 

@@ -7,7 +7,7 @@ public class LobbyScene : BaseScene
 	{
 		get
 		{
-			return (UIRoot_Lobby)(object)_uiRoot;
+			return (UIRoot_Lobby)_uiRoot;
 		}
 	}
 

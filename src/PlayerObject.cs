@@ -48,7 +48,6 @@ public class PlayerObject : MonoBehaviour
         _jumpAnimation = _animation["PlayerJumpAnimation"];
         // The MainModule is a struct wrapper, so the copy taken from .main still writes through to
         // the particle system when startColor is set.
-        _particleModule = new ParticleSystem.MainModule();
         _particleModule = _prticleSystems.main;
         _fxTransform = _animation.transform;
 
@@ -141,7 +140,7 @@ public class PlayerObject : MonoBehaviour
                 _boxManager.SetReverseBoxObject(_isReverse, _currentBoxIndex);
                 MonoSingleton<InGameManager>.Instance._camManager.SetReverse(_isReverse);
                 // After a reversal, the next 4 forward jumps skip SetNextBoxObject.
-                _reverseCount = 4;
+                _reverseCount = Constants.BOX_REVERSE_CREATE;
                 AudioController.Play("SFX_Gimmick_Turn");
                 break;
             case E_BOX_TYPE.COLOR_REVERSE:
@@ -174,8 +173,8 @@ public class PlayerObject : MonoBehaviour
     {
         _currentBoxIndex += jumpPower;
 
-        if (_currentBoxIndex >= 20) {
-            _currentBoxIndex -= 20;
+        if (_currentBoxIndex >= Constants.BOX_CREATE_MAX) {
+            _currentBoxIndex -= Constants.BOX_CREATE_MAX;
         }
         
         if (boxType != E_BOX_TYPE.BASE) {

@@ -34,11 +34,11 @@ public class TScoreInfo
 
 	public void SetSuccess(bool isBounce, bool isClean, bool isHighJumping)
 	{
-		_cleanCombo = ((!isClean) ? 0 : (_cleanCombo + 1));
+		_cleanCombo = isClean ? _cleanCombo + 1 : 0;
 		_isBounce = isBounce;
 		_isClean = isClean;
 		_isHighJumping = isHighJumping;
-		_isSuperClean = ((_cleanCombo >= SUPER_CLEAN_COUNT) ? true : false);
+		_isSuperClean = _cleanCombo >= SUPER_CLEAN_COUNT;
 		if (_cleanCombo == ULTRA_CLEAN_COUNT)
 		{
 			Reset();
@@ -50,7 +50,7 @@ public class TScoreInfo
 		{
 			_isUltraClean = false;
 		}
-		global::Custom.Debug.Log("Bounce(" + isBounce + "), Clean(" + isClean + "), HighJump(" + isHighJumping + "), Combo(" + _cleanCombo + ")", Color.green);
+		Custom.Debug.Log("Bounce(" + isBounce + "), Clean(" + isClean + "), HighJump(" + isHighJumping + "), Combo(" + _cleanCombo + ")", Color.green);
 	}
 
 	public void Reset()

@@ -16,7 +16,7 @@ public class UI_Base : MonoBehaviour
 
 	public void Open()
 	{
-		base.gameObject.SetActive(true);
+		gameObject.SetActive(true);
 		_isOpen = true;
 		_tweenPosition.PlayForward();
 		DoOpen();
@@ -33,7 +33,7 @@ public class UI_Base : MonoBehaviour
 	{
 		if (!_isOpen)
 		{
-			base.gameObject.SetActive(false);
+			gameObject.SetActive(false);
 		}
 	}
 

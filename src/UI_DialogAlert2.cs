@@ -19,6 +19,6 @@ public class UI_DialogAlert2 : UI_DialogBase
 	private IEnumerator AutoDestroy()
 	{
 		yield return new WaitForSeconds(2f);
-		Object.Destroy(base.gameObject);
+		Destroy(gameObject);
 	}
 }

@@ -44,6 +44,6 @@ public class UI_DialogBase : MonoBehaviour
 		{
 			_closeCallback();
 		}
-		UnityEngine.Object.Destroy(base.gameObject);
+		Destroy(gameObject);
 	}
 }

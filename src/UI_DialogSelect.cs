@@ -51,7 +51,7 @@ public class UI_DialogSelect : UI_DialogBase
 		{
 			_yesCallback();
 		}
-		UnityEngine.Object.Destroy(base.gameObject);
+		Destroy(gameObject);
 	}
 
 	public void OnClick_No()
@@ -60,6 +60,6 @@ public class UI_DialogSelect : UI_DialogBase
 		{
 			_noCallback();
 		}
-		UnityEngine.Object.Destroy(base.gameObject);
+		Destroy(gameObject);
 	}
 }

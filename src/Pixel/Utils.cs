@@ -72,10 +72,8 @@ namespace Pixel
 				return;
 			}
 
-			JsonData jd = (JsonData)JsonMapper.ToJson(data);		
-
 			string filePath = _basePath + fileName;
-			string jsonString = AES.AESEncrypt256(jd.ToString(), "YOUR-32-CHARACTER-AES-KEY-HERE!!");
+			string jsonString = AES.AESEncrypt256(JsonMapper.ToJson(data), "YOUR-32-CHARACTER-AES-KEY-HERE!!");
 
 			File.WriteAllText(filePath, jsonString);
 		}
