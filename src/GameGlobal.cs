@@ -163,8 +163,8 @@ public class GameGlobal : MonoSingleton<GameGlobal>
     {
         // Same append as a purchase, but nothing is saved here; the change lasts only once
         // SaveUserInfo runs.
-        List<int> ownedList = _userInfo.unlockCharacterList.ToList<int>();
-        ownedList.Add(characterId);
-        _userInfo.unlockCharacterList = ownedList.ToArray();
+        List<int> unlockList = _userInfo.unlockCharacterList.ToList<int>();
+        unlockList.Add(characterId);
+        _userInfo.unlockCharacterList = unlockList.ToArray();
     }
 }
