@@ -12,7 +12,7 @@ public class InGameManager : MonoSingleton<InGameManager>
     [HideInInspector] public UIRoot_InGame _uiRoot = null;                  // UIRoot_InGame
     [HideInInspector] public PlayerController _playerController = null;     // PlayerController
     [HideInInspector] public BoxManager _boxManager = null;                 // BoxManager
-    [HideInInspector] public CameraManager _camManager = null;               // CameraManager
+    [HideInInspector] public CameraManager _camManager = null;              // CameraManager
     [HideInInspector] public BackgroundManager _backgroundManager = null;   // BackgroundManager
     [HideInInspector] public PlayerObject _playerObject = null;             // 캐릭터 오브젝트
     #endregion

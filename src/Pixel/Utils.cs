@@ -96,9 +96,9 @@ namespace Pixel
 		public static string GetTimeFromSeconds_HHMMSS(int seconds)
 		{
 			int sec = seconds % 60;
-			int minutes = (seconds-sec) / 60; // 분
-			int min = minutes % 60;
-			int hour = minutes / 60;
+			int totalMinutes = (seconds-sec) / 60; // 분
+			int min = totalMinutes % 60;
+			int hour = totalMinutes / 60;
 
 			return string.Format("{0:D2}:{1:D2}:{2:D2}", hour, min, sec);
 		}
@@ -107,8 +107,8 @@ namespace Pixel
         public static string GetTimeFromSeconds_MMSS(int seconds)
         {
             int sec = seconds % 60;
-            int minutes = (seconds - sec) / 60; // 분
-            int min = minutes % 60;
+            int totalMinutes = (seconds - sec) / 60; // 분
+            int min = totalMinutes % 60;
 
             return string.Format("{0:D2}:{1:D2}", min, sec);
         }
